@@ -522,6 +522,11 @@ public class GamePlay : MonoBehaviour
                 
             }
 
+            WoodCount++;
+            PlayerPrefs.SetInt("WoodCount", WoodCount);
+            questManager.WoodsCountText.text = WoodCount.ToString();
+            NestStatus.ins.addProgress(1);
+
             // Only the children are hidden, so the root stays visible for 10 more seconds.
             // ResetObject(…, 2) reactivates the root, its collider and all its children.
             for (int i = 0; i < Target.transform.childCount; i++)
@@ -626,6 +631,7 @@ public class GamePlay : MonoBehaviour
             GetComponent<Animator>().SetBool("isEating",false);
             triger = false;
             Action = false;
+            FindCount++;
             // Only slots 1 to 5 of quest type 0 advance, and each is matched by a name substring
             // on the target. Slot 0 and unmatched names add no progress.
             foreach (var firstQuestslot in QuestStat.questSlot)

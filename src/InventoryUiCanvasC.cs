@@ -25,12 +25,21 @@ public class InventoryUiCanvasC : MonoBehaviour
 
     void OnEnable()
     {
-        
+        ConsoliAds.onRewardedVideoAdCompletedEvent += onRewardedVideoCompleted;
     }
 
     private void OnDisable()
     {
-       
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoCompleted;
+    }
+
+    void onRewardedVideoCompleted()
+    {
+        if (ad)
+        {
+            ad = false;
+            BuyMoreItem();
+        }
     }
     void Update()
     {
@@ -77,6 +86,7 @@ public class InventoryUiCanvasC : MonoBehaviour
         if (!player) return;
 
         player.GetComponent<InventoryC>().UseItem(itemSlot);
+        UpdateUI();
     }
     
 

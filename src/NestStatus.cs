@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using SIS;
 
 /// <summary>
 /// Nest level, health and upgrade progress. These are persisted in the "NestLvl", "NestHP" and
@@ -122,6 +123,7 @@ public class NestStatus : MonoBehaviour
             if (buyWithCoins)
             {
                 QuestManager.ins.currentScore -= nests[nestLevel].BuyingPrice;
+                DBManager.SetFunds("coins", QuestManager.ins.currentScore);
             }
             else
             {
@@ -215,6 +217,7 @@ public class NestStatus : MonoBehaviour
             if (NestHealthBar.fillAmount < 1)
             {
                 QuestManager.ins.currentScore -= nests[nestLevel].RepairPrice;
+                DBManager.SetFunds("coins", QuestManager.ins.currentScore);
                 nestCurrentHealth += nests[nestLevel].RepairValue;
                 if (nestCurrentHealth > nests[nestLevel].Health)
                 {
@@ -295,6 +298,7 @@ public class NestStatus : MonoBehaviour
     public void ifVideoWatched()
     {
         QuestManager.ins.currentScore += 100;
+        DBManager.SetFunds("coins", QuestManager.ins.currentScore);
         WatchVideoPnl.SetActive(false);
     }
 

@@ -12,12 +12,19 @@ public class PlayerSpecialAttack : MonoBehaviour
     public bool ad;
     private void OnEnable()
     {
-        
-       
+        ConsoliAds.onRewardedVideoAdCompletedEvent += onRewardedVideoCompleted;
     }
     private void OnDisable()
     {
-        
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoCompleted;
+    }
+    void onRewardedVideoCompleted()
+    {
+        if (ad)
+        {
+            ad = false;
+            AfterVideoWatched();
+        }
     }
     // Start is called before the first frame update
     void Start()
@@ -60,9 +67,9 @@ public class PlayerSpecialAttack : MonoBehaviour
     }
     IEnumerator StartAttack(int id)//handles the attack animation a,d spawning of sepcial attack objext
     {
-        // The count is reread from storage on every cast, and a missing key reads as 0 here. So a
-        // cast only works once ResetButtons has loaded a saved count.
-        SpecialAttack[id].atkLeft = PlayerPrefs.GetInt("Atk" + id);
+        // The count is reread from storage on every cast, with the same first-load default of 2
+        // charges as ResetButtons.
+        SpecialAttack[id].atkLeft = PlayerPrefs.GetInt("Atk" + id,2);
         SpecialAttack[id].AttacksLeftText.text = SpecialAttack[id].atkLeft.ToString();
         if (SpecialAttack[id].atkLeft>0)
         {

@@ -39,10 +39,21 @@ public class PlayerStatus : MonoBehaviour
 
 	void OnEnable()
 	{
+		ConsoliAds.onRewardedVideoAdCompletedEvent += onRewardedVideoCompleted;
 	}
 	
 	void OnDisable()
 	{
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoCompleted;
+	}
+
+	void onRewardedVideoCompleted()
+	{
+		if (ad)
+		{
+			ad = false;
+			ifVideoWatched();
+		}
 	}
 
 
@@ -292,18 +303,18 @@ public class PlayerStatus : MonoBehaviour
 	public void openPlayerStatusPnl()
 	{
 		QuestManager.ins.mapPnl.enabled = false;
-		homeCraftingSystem.ins.MainCam.SetActive(false);
-		homeCraftingSystem.ins.MainCanvas.SetActive(false);
-		homeCraftingSystem.ins.InAppCanvas.SetActive(true);
+		NestStatus.ins.MainCam.SetActive(false);
+		NestStatus.ins.MainCanvas.SetActive(false);
+		NestStatus.ins.InAppCanvas.SetActive(true);
 		PlayerStatusPnl.SetActive(true);
 		SetPrices();
 	}
 	public void closePlayerStatusPnl()
 	{
 		QuestManager.ins.mapPnl.enabled = true;
-		homeCraftingSystem.ins.MainCam.SetActive(true);
-		homeCraftingSystem.ins.MainCanvas.SetActive(true);
-		homeCraftingSystem.ins.InAppCanvas.SetActive(false);
+		NestStatus.ins.MainCam.SetActive(true);
+		NestStatus.ins.MainCanvas.SetActive(true);
+		NestStatus.ins.InAppCanvas.SetActive(false);
 		PlayerStatusPnl.SetActive(false);
 		WatchVideoPnl.SetActive(false);
 	}
