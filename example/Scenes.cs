@@ -403,15 +403,16 @@ public static class Scenes
             }
             else if (i == 46 || i == 60)
             {
+                // The cages stand in the world; the attack breaks them only in their quests.
                 quest.Instruction = "Quest " + i + ": break the cage.";
-                GameObject cage = Box(Make("Cage" + i, level, x: 40), 1, false).gameObject;
+                GameObject cage = Box(Make("Cage" + i, x: i == 46 ? 45 : 47), 1, false).gameObject;
                 cage.AddComponent<Animator>().enabled = false;
                 cageHealth health = cage.AddComponent<cageHealth>();
                 health.MaxHealth = 60;
                 health.HealthPnl = Make("Cage" + i + "Health", cage.transform);
                 health.HealthBar = health.HealthPnl.AddComponent<Image>();
-                health.HitParticles = Make("Cage" + i + "Hit", level, active: false);
-                health.BlastParticles = Make("Cage" + i + "Blast", level, active: false);
+                health.HitParticles = Make("Cage" + i + "Hit", active: false);
+                health.BlastParticles = Make("Cage" + i + "Blast", active: false);
             }
             else
             {

@@ -67,6 +67,30 @@ public class GameTests : Play
     }
 
     [Fact]
+    public void CheckpointsOfSomeQuestsHaveTheirOwnEffects()
+    {
+        foreach (int quest in new[] { 2, 3, 7, 10, 12, 14, 31 })
+        {
+            Game(quest);
+            GameObject point = GameObject.Find("CheckPoint" + quest);
+            Run("go CheckPoint" + quest);
+            if (quest == 2)
+            {
+                Assert.True(!Get<Rigidbody>("Rock2").isKinematic && !Shown("Marker2") && point.activeSelf);
+                Run("wait 2");
+                Assert.False(point.activeSelf);
+            }
+            if (quest == 3 || quest == 14)
+                Assert.Equal(GameObject.Find(quest == 3 ? "Mate" : "Ally").transform.position, Quests.HeartParticles.transform.position);
+            Assert.Equal(quest == 3 || quest == 14, Shown("HeartParticles"));
+            Assert.Equal(quest == 7, Get<Emerald_AI>("Ally").enabled && Get<UnityEngine.AI.NavMeshAgent>("Ally").enabled);
+            Assert.Equal(quest == 10, Shown("EatCam1") && !Shown("GameBtns"));
+            Assert.Equal(quest == 12, Shown("WinParticles") && GameObject.Find("Guard12").GetComponent<Emerald_AI>().enabled);
+            if (quest == 31) Assert.True(point.activeSelf && point.GetComponent<BoxCollider>().enabled && point.tag == "Untagged");
+        }
+    }
+
+    [Fact]
     public void FindingAndPickingAdvanceTheSlotThatTheNameFits()
     {
         Game(4);
