@@ -67,8 +67,8 @@ public static class Host
                 else slider.value = value;
                 break;
             case "go":
-                GameObject target = Find(rest);
-                if (target == null) Engine.Log("no object named " + rest);
+                GameObject target = QuestManager.ins ? Find(rest) : null;
+                if (target == null) Engine.Log("no object named " + rest + " to walk onto");
                 else
                 {
                     QuestManager.ins.Player[QuestManager.ins.currentPlayer].transform.position = target.transform.position;

@@ -15,7 +15,7 @@ namespace UnityEngine
         Transform p;
         internal readonly List<Transform> children = new List<Transform>();
 
-        public Transform parent { get => p; set => SetParent(value); }
+        public Transform parent => p;
         internal Vector3 lossyScale => p is null ? localScale : Vector3.Scale(p.lossyScale, localScale);
 
         public Vector3 position
@@ -111,7 +111,7 @@ namespace UnityEngine
 
     public enum KeyCode { D, E, K, P, Escape }
 
-    public enum ScreenOrientation { Portrait, LandscapeLeft }
+    public enum ScreenOrientation { LandscapeLeft }
 
     public static class Screen
     {

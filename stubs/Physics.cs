@@ -40,8 +40,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point, normal;
-        public float distance;
+        public Vector3 normal;
     }
 
     public static class Physics
@@ -109,7 +108,7 @@ namespace UnityEngine
                 found = true;
                 var normal = new Vector3();
                 normal[axis] = -Math.Sign(d[axis]);
-                hitInfo = new RaycastHit { collider = box, point = origin + d * near, normal = normal, distance = near };
+                hitInfo = new RaycastHit { collider = box, normal = normal };
             }
             return found;
         }
