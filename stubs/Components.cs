@@ -47,12 +47,10 @@ namespace UnityEngine
             var worldPosition = position;
             var worldRotation = rotation;
             p?.children.Remove(this);
-            bool was = gameObject.activeInHierarchy;
             p = parent;
             p?.children.Add(this);
             position = worldPosition;
             rotation = worldRotation;
-            if (was != gameObject.activeInHierarchy) Engine.Activated(gameObject, !was);
         }
 
         public void DetachChildren() => children.ToList().ForEach(c => c.SetParent(null));
