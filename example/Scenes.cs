@@ -340,7 +340,8 @@ public static class Scenes
             Btn("More" + (i + 1), inventoryCanvas.transform, () => inventory.watchVideo(slot + 1));
         }
         Btn("CloseInventory", inventoryCanvas.transform, inventory.CloseMenu);
-        Btn("Inventory", btns, () => inventoryCanvas.SetActive(true));
+        // The button also redraws the canvas; its Start draws the first opening, before which UpdateUI can't run.
+        Btn("Inventory", btns, () => inventoryCanvas.SetActive(true)).onClick.AddListener(() => { if (InventoryUiCanvasC.Ins == inventory) inventory.UpdateUI(); });
 
         // Cut-scenes: one for quest 1, and the end.
         cutSceneManager cuts = Make("CutScenes").AddComponent<cutSceneManager>();

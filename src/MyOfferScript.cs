@@ -37,11 +37,10 @@ public class MyOfferScript : MonoBehaviour
                 DescriptionField.text = obj.description;
                 PriceField.text = obj.realPrice;
 
-                // Ids containing "player" hide the icon object instead of setting a sprite.
+                // Ids containing "player" hide the icon object instead of setting a sprite; others show it.
                 if (!obj.id.Contains("player"))
                     IconField.sprite = obj.icon;
-                else
-                    IconField.gameObject.SetActive(false);
+                IconField.gameObject.SetActive(!obj.id.Contains("player"));
             }
             else
                 updateOffer();

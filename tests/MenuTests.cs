@@ -132,6 +132,7 @@ public class MenuTests : Play
         {
             Run("tap Offer");
             Assert.NotEqual("Remove all ads", Text("OfferText"));
+            Assert.Equal(Text("OfferText") == "5000 coins", Shown("OfferIcon") && Get<Image>("OfferIcon").sprite.name == "coins");
         }
     }
 }

@@ -140,6 +140,10 @@ public class WorldTests : Play
         Run("tap CloseInventory");
         Assert.False(Shown("InventoryCanvas"));
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Run("go Sticks", "key P", "wait 1.5", "tap Inventory");
+        Assert.Equal("item1", Get<Image>("Item2").sprite.name);
+        Assert.Equal("1", Text("Qty2"));
+        Assert.Equal("50", Text("InvCoins"));
     }
 
     [Fact]
