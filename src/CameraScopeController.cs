@@ -31,7 +31,7 @@ public class CameraScopeController : MonoBehaviour
 	// Update is called once per frame
 	void LateUpdate () 
 	{
-        if (CF2Input.GetAxis("Mouse Y") != 0)
+        if (CF2Input.GetAxis("Mouse X") != 0 || CF2Input.GetAxis("Mouse Y") != 0)
 		{
 			yaw += speedH * CF2Input.GetAxis("Mouse X");
 			pitch -= speedV * CF2Input.GetAxis("Mouse Y");

@@ -99,8 +99,7 @@ public class GamePlay : MonoBehaviour
     }
 
     /// <summary>
-    /// Shared by all running actions. Starting a new action before a previous coroutine finishes
-    /// repoints that coroutine's remaining steps at the new target.
+    /// The object of the action being started. Each PerformAction keeps the one it started with.
     /// </summary>
     private Collider Target;
 
@@ -393,6 +392,7 @@ public class GamePlay : MonoBehaviour
     /// </summary>
     IEnumerator PerformAction(int id)
     {
+        var Target = this.Target;
         if (id == 1)
         {
             questManager.mapPnl.enabled = false;

@@ -72,7 +72,7 @@ public class PlayerAttack : MonoBehaviour
         attackTimer = 2f;
     }
 
-    void FixedUpdate()
+    void Update()
     {
         // The cooldown pauses while an attack is pending, until spawnAttackPrefab clears
         // calculatedHit.
@@ -81,7 +81,7 @@ public class PlayerAttack : MonoBehaviour
 
         if (CF2Input.GetKeyDown(KeyCode.K) && attackTimer >= attackTime && !calculatedHit)
         {
-            calculatedHit = true;
+            calculatedHit = !isStopToAttack || CF2Input.GetAxis("Vertical") == 0;
             if (isStopToAttack)
             {
                 if (CF2Input.GetAxis("Vertical") == 0)

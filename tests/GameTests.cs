@@ -120,6 +120,8 @@ public class GameTests : Play
         Assert.False(Shown("SticksBranches"));
         Run("wait 21");
         Assert.True(Shown("SticksBranches"));
+        Run("go Sticks", "key P", "wait 1", "go Bush", "key E", "wait 22");
+        Assert.True(Shown("SticksBranches") && Get<BoxCollider>("Sticks").enabled);
     }
 
     [Fact]

@@ -71,6 +71,9 @@ public class WorldTests : Play
         Assert.Equal(after, boar.health);
         Run("go Ally", "wait 0.5", "key K", "wait 1");
         Assert.Equal(100, ally.health);
+        Get<PlayerAttack>("Player1").isStopToAttack = true;
+        Run("go Boar", "wait 1", "axis Vertical 1", "key K", "wait 1", "axis Vertical 0", "key K", "wait 1");
+        Assert.True(boar.health < after);
     }
 
     [Fact]
@@ -156,6 +159,8 @@ public class WorldTests : Play
         Assert.InRange(GameObject.Find("ScopeCam").transform.eulerAngles.x, 70, 72);
         Run("axis Mouse Y 0", "wait 0.1");
         Assert.InRange(GameObject.Find("ScopeCam").transform.eulerAngles.x, 70, 72);
+        Run("axis Mouse X 1", "wait 0.5");
+        Assert.InRange(GameObject.Find("ScopeCam").transform.eulerAngles.y, 40, 60);
     }
 
     [Fact]
