@@ -22,7 +22,7 @@ public class BulletShotC : MonoBehaviour {
     void Update()
     {
         // relativeDirection is local, turned by the current rotation; Speed is units per second.
-        Vector3 dir = (transform.rotation * relativeDirection);
+        Vector3 dir = transform.rotation * relativeDirection;
         transform.position += dir * Speed * Time.deltaTime;
    }
     void OnTriggerEnter(Collider other)

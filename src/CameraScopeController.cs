@@ -45,12 +45,8 @@ public class CameraScopeController : MonoBehaviour
 
     public void FixedUpdate()
     {
-        float F = cam.fieldOfView;
         // A slider value of 0.6 gives a 60 degree field of view.
-        float S = slider.value * 100;
-        F = Mathf.Lerp(F, S, sensitivity);
-
-        cam.fieldOfView = F;
+        cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, slider.value * 100, sensitivity);
         
     }
 	/// <summary>

@@ -13,9 +13,8 @@ public class EnemyTarget : MonoBehaviour {
 
 		if (ActiveTarget && TargetIcon.activeSelf) {
 
-			Transform faceTo = Camera.main.transform;
 			// While shown, the icon is turned to face the main camera every frame.
-			TargetIcon.transform.LookAt(faceTo);
+			TargetIcon.transform.LookAt(Camera.main.transform);
 		}
 	}
 

@@ -405,8 +405,8 @@ public class GamePlay : MonoBehaviour
             {
                 
                 yield return new WaitForSeconds(0.15f);
-                ActionBar.fillAmount += (1f) * Time.deltaTime;
-                Target.transform.localScale = Vector3.Lerp(Target.transform.localScale, new Vector3(0, 0,0), (0.5f) * Time.deltaTime);
+                ActionBar.fillAmount += Time.deltaTime;
+                Target.transform.localScale = Vector3.Lerp(Target.transform.localScale, new Vector3(0, 0,0), 0.5f * Time.deltaTime);
             }
 
             // The loop only exits once fillAmount reaches 1, so this check always passes.
@@ -645,8 +645,8 @@ public class GamePlay : MonoBehaviour
                             QuestStat.questProgress[firstQuestslot] += 1;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Emerald_AI>().enabled = false;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<NavMeshAgent>().enabled = false;
-                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Idle 1",true);;
-                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Run",false);;
+                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Idle 1",true);
+                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Run",false);
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.transform.GetChild(0).gameObject.SetActive(true);
 
                         }
@@ -655,8 +655,8 @@ public class GamePlay : MonoBehaviour
                             QuestStat.questProgress[firstQuestslot] += 1;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Emerald_AI>().enabled = false;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<NavMeshAgent>().enabled = false;
-                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Idle 1",true);;
-                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Run",false);;
+                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Idle 1",true);
+                            questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Run",false);
                         }
                         
                         

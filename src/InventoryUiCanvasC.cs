@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class InventoryUiCanvasC : MonoBehaviour
 {
     public GameObject player;
-    public UnityEngine.UI.Text moneyText;
+    public Text moneyText;
     public GameObject database;
     private ItemDataC db;
     public static InventoryUiCanvasC Ins;
@@ -56,18 +56,17 @@ public class InventoryUiCanvasC : MonoBehaviour
         {
             // Each slot's stored value indexes db.usableItem. The player's itemSlot and
             // itemQuantity need at least as many entries as itemIcons and itemQty.
-            itemIcons[i].GetComponent<Image>().sprite = db.usableItem[player.GetComponent<InventoryC>().itemSlot[i]].iconSprite;
+            itemIcons[i].sprite = db.usableItem[player.GetComponent<InventoryC>().itemSlot[i]].iconSprite;
         }
 
         for (int i = 0; i < itemQty.Length; i++)
         {
-            string qty = player.GetComponent<InventoryC>().itemQuantity[i].ToString();
-            itemQty[i].GetComponent<Text>().text = qty;
+            itemQty[i].text = player.GetComponent<InventoryC>().itemQuantity[i].ToString();
         }
 
         if (moneyText)
         {
-        moneyText.GetComponent<Text>().text = QuestManager.ins.currentScore.ToString();
+        moneyText.text = QuestManager.ins.currentScore.ToString();
         }
 
 

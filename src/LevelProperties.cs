@@ -1,4 +1,5 @@
-using System; using System.Collections; using System.Collections.Generic; using System.Linq; using System.Text; using UnityEngine; using System.Threading.Tasks;
+using System;
+using UnityEngine;
 
 /// <summary>
 /// Serializable so Unity shows and saves these per-level fields in the Inspector.

@@ -62,7 +62,7 @@ public class MainMenu : MonoBehaviour
         // it is reset here.
         Time.timeScale = 1;
 
-        start = FindObjectOfType(typeof(gameStartPoint)) as gameStartPoint;
+        start = FindObjectOfType<gameStartPoint>();
 
         ConsoliAds.Instance.initialize(true);
 

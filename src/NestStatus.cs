@@ -118,7 +118,7 @@ public class NestStatus : MonoBehaviour
     /// </summary>
     public void UpgradeNest(bool buyWithCoins = false)
     {
-        if (((buyWithCoins) && (QuestManager.ins.currentScore >= nests[nestLevel].BuyingPrice)) || ((!buyWithCoins) && (GamePlay.Ins.WoodCount >= nests[nestLevel].PointsNeededForNext)))
+        if ((buyWithCoins && QuestManager.ins.currentScore >= nests[nestLevel].BuyingPrice) || (!buyWithCoins && GamePlay.Ins.WoodCount >= nests[nestLevel].PointsNeededForNext))
         {
             if (buyWithCoins)
             {

@@ -119,7 +119,7 @@ public class PlayerAttack : MonoBehaviour
         GetComponent<Animator>().SetBool("Attack", false);
         yield return new WaitForSeconds(delay - 0.5f);
 
-        GameObject bulletShootout = (GameObject)Instantiate(attackPrefab, attackPoint.transform.position, attackPoint.transform.rotation);
+        Instantiate(attackPrefab, attackPoint.transform.position, attackPoint.transform.rotation);
 
         if (useAttackSound)
         {

@@ -84,7 +84,7 @@ public class PlayerSpecialAttack : MonoBehaviour
             }
             anim.SetBool("Attack", true);
             yield return new WaitForSeconds(SpecialAttack[id].CastDelay);
-            GameObject G = Instantiate(SpecialAttack[id].AttackPrefab, SpecialAttack[id].AttackPoint.position, SpecialAttack[id].AttackPoint.rotation);
+            Instantiate(SpecialAttack[id].AttackPrefab, SpecialAttack[id].AttackPoint.position, SpecialAttack[id].AttackPoint.rotation);
             anim.SetBool("Attack", false);
             yield return new WaitForSeconds(0.25f);
             QuestManager.ins.TagPlayer(true);

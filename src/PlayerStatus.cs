@@ -243,7 +243,7 @@ public class PlayerStatus : MonoBehaviour
 				case 2500: bar.fillAmount = 1f; break;
 			}
 		}
-		else if (buy)
+		else
 		{
 			switch (price)
 			{
@@ -282,7 +282,7 @@ public class PlayerStatus : MonoBehaviour
 		StaminaBar.fillAmount = currentStamina / QuestManager.ins.MaxMP;
 		DrinkStatusBar.fillAmount = CurrentDrinkStatus / DrinkStatus;
 		EatStatusBar.fillAmount = CurrentEatStatus / EatStatus;
-		ExperienceBar.fillAmount = (float)QuestManager.ins.currentExp / (float)QuestManager.ins.MaxExp;
+		ExperienceBar.fillAmount = (float)QuestManager.ins.currentExp / QuestManager.ins.MaxExp;
 		currentExpText.text = QuestManager.ins.currentExp.ToString()+" / "+ QuestManager.ins.MaxExp.ToString();
 		ScoreOnStatus.text = QuestManager.ins.currentScore.ToString();
 	}

@@ -12,7 +12,7 @@ public class gameStartPoint : MonoBehaviour
     {
         print(PlayerPrefs.GetString("Scene"));
         // When IsFirstBuy is true the shop opens first. Otherwise the main menu opens.
-        if (QuestManager.IsFirstBuy == true)
+        if (QuestManager.IsFirstBuy)
         {
            gotoInApp();
         }

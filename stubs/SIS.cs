@@ -32,6 +32,6 @@ namespace SIS
         public IAPObject[] products;
 
         public static IAPObject GetIAPObject(string id) =>
-            (Object.FindObjectOfType(typeof(IAPManager)) as IAPManager)?.products.FirstOrDefault(p => p.id == id);
+            Object.FindObjectOfType<IAPManager>()?.products.FirstOrDefault(p => p.id == id);
     }
 }

@@ -124,7 +124,7 @@ public class MenuTests : Play
         QuestManager.IsFirstBuy = true;
         Engine.Load("MainMenu");
         Run("wait 0.02", "tap Offer");
-        IAPObject shown = ((IAPManager)Object.FindObjectOfType(typeof(IAPManager))).products.Single(p => p.description == Text("OfferText"));
+        IAPObject shown = Object.FindObjectOfType<IAPManager>().products.Single(p => p.description == Text("OfferText"));
         Assert.Equal(shown.realPrice, Text("OfferPrice"));
         Assert.Equal(!shown.id.Contains("player"), Shown("OfferIcon"));
         DBManager.SetPurchase("no_ads", 1);
