@@ -60,7 +60,7 @@ public class cageHealth : MonoBehaviour {
     IEnumerator DeactivateParticles(GameObject obj, float t)
     {
         obj.SetActive(true);
-        obj.transform.position = transform.position + new Vector3(0, 1, 0);
+        obj.transform.position = transform.position + Vector3.up;
         yield return new WaitForSeconds(t);
         obj.SetActive(false);
     }

@@ -406,7 +406,7 @@ public class GamePlay : MonoBehaviour
                 
                 yield return new WaitForSeconds(0.15f);
                 ActionBar.fillAmount += Time.deltaTime;
-                Target.transform.localScale = Vector3.Lerp(Target.transform.localScale, new Vector3(0, 0,0), 0.5f * Time.deltaTime);
+                Target.transform.localScale = Vector3.Lerp(Target.transform.localScale, Vector3.zero, 0.5f * Time.deltaTime);
             }
 
             // The loop only exits once fillAmount reaches 1, so this check always passes.
@@ -428,7 +428,7 @@ public class GamePlay : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                     questManager.GameBtns.SetActive(true);
                     
-                    Target.gameObject.transform.localScale = new Vector3(1,1,1);
+                    Target.gameObject.transform.localScale = Vector3.one;
                     
                 StartCoroutine(QuestManager.ins.UpdateExperience(10, Random.Range(25, 50)));
                     EatCam.SetActive(false);
