@@ -24,9 +24,9 @@ public class cageHealth : MonoBehaviour {
 	
 	}
 
-    public void TakeDamage(int x)
+    public void TakeDamage(int damage)
     {
-        Health -= x;
+        Health -= damage;
 
         if (HealthPnl.activeSelf && HealthBar)
         {

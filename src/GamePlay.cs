@@ -634,15 +634,15 @@ public class GamePlay : MonoBehaviour
             FindCount++;
             // Only slots 1 to 5 of quest type 0 advance, and each is matched by a name substring
             // on the target. Slot 0 and unmatched names add no progress.
-            foreach (var firstQuestslot in QuestStat.questSlot)
+            foreach (var slot in QuestStat.questSlot)
             {
-                if (firstQuestslot > 0)
+                if (slot > 0)
                 {
-                    if (QuestStat.questDataBase.GetComponent<QuestDataC>().questData[firstQuestslot].QuestType == 0)
+                    if (QuestStat.questDataBase.GetComponent<QuestDataC>().questData[slot].QuestType == 0)
                     {
-                        if (firstQuestslot == 1 && Target.gameObject.name.Contains("SheepKid"))
+                        if (slot == 1 && Target.gameObject.name.Contains("SheepKid"))
                         {
-                            QuestStat.questProgress[firstQuestslot] += 1;
+                            QuestStat.questProgress[slot] += 1;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Emerald_AI>().enabled = false;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<NavMeshAgent>().enabled = false;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Idle 1",true);
@@ -650,9 +650,9 @@ public class GamePlay : MonoBehaviour
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.transform.GetChild(0).gameObject.SetActive(true);
 
                         }
-                        else if (firstQuestslot == 2 && Target.gameObject.name.Contains("WolfPack"))
+                        else if (slot == 2 && Target.gameObject.name.Contains("WolfPack"))
                         {
-                            QuestStat.questProgress[firstQuestslot] += 1;
+                            QuestStat.questProgress[slot] += 1;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Emerald_AI>().enabled = false;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<NavMeshAgent>().enabled = false;
                             questManager.Quests[questManager.CurrentQuest].QuestGiver.GetComponent<Animator>().SetBool("Idle 1",true);
@@ -660,17 +660,17 @@ public class GamePlay : MonoBehaviour
                         }
                         
                         
-                        else if (firstQuestslot == 3 && Target.gameObject.name.Contains("Book"))
+                        else if (slot == 3 && Target.gameObject.name.Contains("Book"))
                         {
-                            QuestStat.questProgress[firstQuestslot] += 1;
+                            QuestStat.questProgress[slot] += 1;
                         }
-                        else if (firstQuestslot == 4 && Target.gameObject.name.Contains("Bottle"))
+                        else if (slot == 4 && Target.gameObject.name.Contains("Bottle"))
                         {
-                            QuestStat.questProgress[firstQuestslot] += 1;
+                            QuestStat.questProgress[slot] += 1;
                         }
-                        else if (firstQuestslot == 5 && Target.gameObject.name.Contains("Spear"))
+                        else if (slot == 5 && Target.gameObject.name.Contains("Spear"))
                         {
-                            QuestStat.questProgress[firstQuestslot] += 1;
+                            QuestStat.questProgress[slot] += 1;
                         }
                     }
                 }

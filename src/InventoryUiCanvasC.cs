@@ -13,7 +13,7 @@ public class InventoryUiCanvasC : MonoBehaviour
     public Image[] itemIcons = new Image[5];
     public Text[] itemQty = new Text[5];
     public Button[] BuyBtn = new Button[5];
-    private int numb;
+    private int chosenItem;
     // Start is called before the first frame update
     void Start()
     {
@@ -102,15 +102,15 @@ public class InventoryUiCanvasC : MonoBehaviour
         ConsoliAds.Instance.ShowRewardedVideo(3);
         ad = true;
         // Keeps the chosen item kind for BuyMoreItem.
-        numb = id;
+        chosenItem = id;
     }
     public void BuyMoreItem()
     {
         if (!player) return;
         // The grant follows the id last passed to watchVideo; for example, id 2 adds 3 of item 2.
-        // Before any watchVideo call numb is 0, so nothing is granted, but the analytics event is
-        // still sent.
-        switch (numb)
+        // Before any watchVideo call chosenItem is 0, so nothing is granted, but the analytics
+        // event is still sent.
+        switch (chosenItem)
         {
             case 1:
                 player.GetComponent<InventoryC>().AddItem(1, 5);

@@ -60,7 +60,7 @@ public class NestStatus : MonoBehaviour
     public Image NestHealthBarOnBtn;
     public Text NestRepairPrice;
 
-    bool trigger;
+    bool warningShown;
     bool trigger2;
 
     public static NestStatus ins;
@@ -88,11 +88,11 @@ public class NestStatus : MonoBehaviour
         }
         else
         {
-            // trigger makes the warning Animator switch on once. repairNest clears it so the
+            // warningShown makes the warning Animator switch on once. repairNest clears it so the
             // warning can fire again.
-            if (!trigger)
+            if (!warningShown)
             {
-                trigger = true;
+                warningShown = true;
 
                 NestHealthBarOnBtn.transform.parent.GetComponent<Animator>().enabled = true;
             }
@@ -171,15 +171,15 @@ public class NestStatus : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes full health for level x, so every call resets health to that level's maximum. Some
-    /// lines read x and others nestLevel, so callers pass nestLevel.
+    /// Writes full health for the given level, so every call resets health to that level's maximum.
+    /// Some lines read level and others nestLevel, so callers pass nestLevel.
     /// </summary>
-    public void SetNest(int x)
+    public void SetNest(int level)
     {
         nestCurrentProgress = PlayerPrefs.GetFloat("NestProgress");
-        PlayerPrefs.SetInt("NestLvl", x);
-        PlayerPrefs.SetInt("NestHP", nests[x].Health);
-        nests[x].Nest.SetActive(true);
+        PlayerPrefs.SetInt("NestLvl", level);
+        PlayerPrefs.SetInt("NestHP", nests[level].Health);
+        nests[level].Nest.SetActive(true);
         nestCurrentHealth = PlayerPrefs.GetInt("NestHP");
 
         NestImage.sprite = nests[nestLevel].NestImage;
@@ -194,7 +194,7 @@ public class NestStatus : MonoBehaviour
         else
         {
             // Fill is progress over wood needed, e.g. 30 of 120 gives 0.25.
-            NestProgressBar.fillAmount = nestCurrentProgress / nests[x].PointsNeededForNext;
+            NestProgressBar.fillAmount = nestCurrentProgress / nests[level].PointsNeededForNext;
             NestRepairPrice.text = "x " + nests[nestLevel].RepairPrice;
             BuyBtn.gameObject.SetActive(true);
             BuyWithWoodBtn.gameObject.SetActive(true);
@@ -224,7 +224,7 @@ public class NestStatus : MonoBehaviour
                     nestCurrentHealth = nests[nestLevel].Health;
                 }
 
-                trigger = false;
+                warningShown = false;
 
                 NestHealthBarOnBtn.transform.parent.GetComponent<Animator>().enabled = false;
 
@@ -273,9 +273,9 @@ public class NestStatus : MonoBehaviour
         NestRepairPrice.transform.parent.GetComponent<Button>().interactable = true;
     }
 
-    public void addProgress(int x)
+    public void addProgress(int amount)
     {
-        nestCurrentProgress += x;
+        nestCurrentProgress += amount;
 
         PlayerPrefs.SetFloat("NestProgress", nestCurrentProgress);
         StartCoroutine(PopUpController(UpdateParticles, 1.5f));

@@ -259,10 +259,10 @@ public class PlayerStatus : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With c true only the limits and bars are refreshed. With c false health, stamina, food and
-	/// drink are refilled to their limits and the prices are redisplayed.
+	/// With keepLevels true only the limits and bars are refreshed. With keepLevels false health,
+	/// stamina, food and drink are refilled to their limits and the prices are redisplayed.
 	/// </summary>
-	public void setStatus(bool c = false)
+	public void setStatus(bool keepLevels = false)
 	{
 		GetComponent<PlayerHealth>().startingHealth = PlayerPrefs.GetInt("MaxHP");
 		QuestManager.ins.MaxHP = PlayerPrefs.GetInt("MaxHP");
@@ -271,7 +271,7 @@ public class PlayerStatus : MonoBehaviour
 		QuestManager.ins.currentExp = PlayerPrefs.GetInt("LevelExp");
 		EatStatus = PlayerPrefs.GetInt("EatStat");
 		DrinkStatus = PlayerPrefs.GetInt("DrinkStat");
-		if (!c)
+		if (!keepLevels)
 		{
 			GetComponent<PlayerHealth>().currentHealth = GetComponent<PlayerHealth>().startingHealth;
 			currentStamina = QuestManager.ins.MaxMP;

@@ -17,10 +17,10 @@ public class cutSceneManager : MonoBehaviour {
 				sceneNo = PlayerPrefs.GetInt("CutScene");
 				ins = this;
 		}
-		public void StartCutScene(int x){
-				// Scenes play in array order, each only when its ForLevel matches x. Otherwise, or
+		public void StartCutScene(int quest){
+				// Scenes play in array order, each only when its ForLevel matches quest. Otherwise, or
 				// once all scenes are used, the next level loads at once.
-				if (sceneNo < SceneInfo.Length && x == SceneInfo[sceneNo].ForLevel) {
+				if (sceneNo < SceneInfo.Length && quest == SceneInfo[sceneNo].ForLevel) {
 				
 						foreach (GameObject r in SceneInfo[sceneNo].cutSceneObjects)
 								r.SetActive (true);
