@@ -65,7 +65,7 @@ public class PlayerSpecialAttack : MonoBehaviour
     {
         StartCoroutine(StartAttack(id));
     }
-    IEnumerator StartAttack(int id)//handles the attack animation a,d spawning of sepcial attack objext
+    IEnumerator StartAttack(int id)//handles the attack animation and spawning of special attack object
     {
         // The count is reread from storage on every cast, with the same first-load default of 2
         // charges as ResetButtons.
